@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace framwork.cc
+{
+    internal class CItem
+    {
+        public string type;
+        public string name;
+        public SystemLanguage[] list;
+    }
+}

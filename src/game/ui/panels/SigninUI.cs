@@ -1,0 +1,63 @@
+using framework;
+using framwork.cc;
+using game.ani;
+using managers;
+using UnityEngine;
+using UnityEngine.UI;
+using utils;
+
+namespace game.ui.panels
+{
+    /// <summary>
+    /// Sign-in platform picker, shown only when the player has no saved platform.
+    /// </summary>
+    public class SigninUI
+    {
+        private Transform transform;
+        private Button closeBtn;
+
+        public SigninUI(Transform transform)
+        {
+            this.transform = transform;
+            this.closeBtn = transform.GetChild<Button>("closeBtn");
+
+            closeBtn.onClick.AddListener(ClickClose);
+            transform.GetChild<Button>("plats/fb").onClick.AddListener(ClickFb);
+            transform.GetChild<Button>("plats/google").onClick.AddListener(ClickGoogle);
+        }
+
+        public void Init()
+        {
+            if (string.IsNullOrEmpty(Proxies.player.vo.signPlat))
+            {
+                this.transform.gameObject.SetActive(true);
+            }
+            else
+            {
+                // A saved platform is applied at once without showing the picker.
+                Proxies.plat.SetSignPlat(Proxies.player.vo.signPlat);
+            }
+        }
+
+        void ClickGoogle()
+        {
+            Proxies.plat.SetSignPlat("Google");
+            ClickClose();
+        }
+
+        void ClickFb()
+        {
+            Proxies.plat.SetSignPlat("Facebook");
+            ClickClose();
+        }
+
+        /// <summary>
+        /// Closing without a choice leaves signPlat empty, so the picker shows again at the next
+        /// Init.
+        /// </summary>
+        void ClickClose()
+        {
+            this.transform.gameObject.SetActive(false);
+        }
+    }
+}
