@@ -1,7 +1,4 @@
-using CartoonFX;
 using DG.Tweening;
-using Net;
-using Protocol;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Events;

@@ -41,6 +41,7 @@ namespace framework
             frame.transform.SetParent(core.transform);
 
             mono = frame.AddComponent<MonoFrameObject>();
+            mono.AddEventListener(MonoEvent.UPDATE, Update);
 
             xLater = new XLater(mono);
             delay = new Delay(mono);

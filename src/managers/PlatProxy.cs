@@ -8,13 +8,19 @@ namespace managers
     {
         string currPlat;
         const string rankKey = "highscores";
+        AndroidJavaClass androdPlugin;
         public void Init()
         {
-
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                androdPlugin = new AndroidJavaClass("com.lorronex.tools.Plat");
+            }
         }
 
         public void SetSignPlat(string plat)
         {
+            currPlat = plat;
+            SignIn();
         }
 
 
@@ -55,26 +61,32 @@ namespace managers
 
         public void ShowSignin()
         {
+            SignIn();
         }
 
         void SignIn()
         {
+            OnSignIn(SharedInfo.CreateFromJSON(androdPlugin.CallStatic<string>("signIn", currPlat)));
         }
 
         public void SignOut()
         {
+            OnSignOut(SharedInfo.CreateFromJSON(androdPlugin.CallStatic<string>("signOut", currPlat)));
         }
 
         public void ShowRank()
         {
+            androdPlugin.CallStatic("showRank", rankKey);
         }
 
         public void SubmitScore(long m)
         {
+            androdPlugin.CallStatic("submitScore", rankKey, m);
         }
 
         public void Share(string shareStr)
         {
+            androdPlugin.CallStatic("share", shareStr);
         }
     }
 }

@@ -116,7 +116,7 @@ namespace managers
         public Value GetOfflineProfit()
         {
             Value value = 0;
-            var time = DateTime.FromFileTimeUtc(vo.time);
+            var time = DateTime.FromFileTime(vo.time);
             var startTime = time;
             var endTime = framework.Core.timer.Now();
             Debug.Log(startTime.ToString("T") + "  " + endTime.ToString("T"));
@@ -617,7 +617,7 @@ namespace managers
         }
         public TimeSpan GetFastLeftTime()
         {
-            var beginTime = DateTime.FromFileTimeUtc(vo.fastBeginTime);
+            var beginTime = DateTime.FromFileTime(vo.fastBeginTime);
             var endTime = beginTime.AddSeconds(Proxies.data.varData.fastTime);
             var now = framework.Core.timer.Now();
             var ts = endTime.Subtract(now);
@@ -629,7 +629,7 @@ namespace managers
         /// </summary>
         public bool IsInCd(long beginTime, int cd)
         {
-            var time = DateTime.FromFileTimeUtc(beginTime);
+            var time = DateTime.FromFileTime(beginTime);
             time = time.AddSeconds(cd);
             var now = framework.Core.timer.Now();
             var ts = time.Subtract(now);

@@ -1,6 +1,4 @@
-using com.xun;
 using com.xun.events;
-using framework.protubfvo;
 using UnityEngine;
 
 namespace managers

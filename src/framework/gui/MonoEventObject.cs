@@ -28,6 +28,11 @@ namespace framework.gui
             }
         }
 
+        void OnApplicationPause(bool pause)
+        {
+            OnApplicationFocus(!pause);
+        }
+
         void OnApplicationQuit()
         {
             if (dispatcher != null)

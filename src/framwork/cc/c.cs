@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace framwork.cc
 {
-    partial class C
+    static partial class C
     {
         private static string sep = Convert.ToChar(0x03).ToString();
         private static string wrap = "\n\r";
@@ -34,7 +34,7 @@ namespace framwork.cc
         }
 
 
-        public static string c(string v)
+        public static string c(this string v)
         {
             return GetLocalTxt(v);
         }

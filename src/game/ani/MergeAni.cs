@@ -1,4 +1,3 @@
-using framework.framework;
 using framework.gui;
 using framework.utils;
 using game.model;

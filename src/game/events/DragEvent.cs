@@ -1,5 +1,4 @@
 using com.jallevia.events;
-using protubuf;
 using UnityEngine.EventSystems;
 
 namespace game.events

@@ -1,10 +1,8 @@
-using framework.framework;
 using framework.gui;
 using framework.utils;
 using game.ani;
 using game.events;
 using game.ui;
-using protubuf;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

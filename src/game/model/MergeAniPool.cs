@@ -1,4 +1,3 @@
-using framework.framework;
 using game.ani;
 using game.ui;
 using System;

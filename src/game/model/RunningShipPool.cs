@@ -1,4 +1,3 @@
-using framework.framework;
 using game.ani;
 using game.events;
 using game.ui;

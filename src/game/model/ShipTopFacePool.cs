@@ -1,8 +1,6 @@
-using framework.framework;
 using framework.gui;
 using game.events;
 using game.ui;
-using protubuf;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

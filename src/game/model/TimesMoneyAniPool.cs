@@ -1,4 +1,3 @@
-using framework.framework;
 using game.ani;
 using game.model;
 using game.ui;

@@ -1,7 +1,6 @@
 using framework;
 using UnityEngine;
 using game.model;
-using utils.extensions;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;

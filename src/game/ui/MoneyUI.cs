@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using utils;
 using DG.Tweening;
 using DG.Tweening.Core;
-using utils.extensions;
 
 namespace game.ui
 {

@@ -6,7 +6,6 @@ using managers;
 using DG.Tweening;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
-using utils.extensions;
 using game.model;
 using DG.Tweening.Core;
 using managers.protubfvo;
