@@ -28,11 +28,6 @@ namespace framework.gui
             }
         }
 
-        void OnApplicationPause(bool pause)
-        {
-            OnApplicationFocus(!pause);
-        }
-
         void OnApplicationQuit()
         {
             if (dispatcher != null)
