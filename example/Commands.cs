@@ -45,7 +45,7 @@ namespace Example
 
         public static void Wait(float seconds)
         {
-            for (int i = 0, n = Mathf.CeilToInt(seconds / FrameTime); i < n && !Host.quit; i++) Step();
+            for (float end = Time.time + seconds - 0.001f; Time.time < end && !Host.quit;) Step();
         }
 
         public static string Run(string line)
@@ -144,25 +144,31 @@ namespace Example
             var player = Proxies.player;
             var s = new StringBuilder();
             s.Append($"money {player.money}  level {player.vo.lv}  exp {player.vo.exp}/{Proxies.data.lv.GetUpExp(player.vo.lv)}\n");
-            // What the docks show (ship sprite, * while it trades) and what sails on the sea.
+            // What each open dock shows (its ship's sprite, * while it trades, a gift box) and what is on the sea.
             s.Append("  docks:");
             var factory = Find(Canvas, "factory");
             for (int i = 0; i < factory.childCount; i++)
-                if (factory.GetChild(i).gameObject.activeInHierarchy)
-                {
-                    var face = Find(factory.GetChild(i), "face").gameObject;
-                    s.Append(' ').Append(face.activeSelf ? face.GetComponent<Image>().sprite.name : "-");
-                    if (Find(factory.GetChild(i), "icon").gameObject.activeSelf) s.Append('*');
-                }
-            s.Append("\n  sea:");
-            var ships = Find(Find(Canvas, "sea"), "ships");
-            for (int i = 0; i < ships.childCount; i++)
-                if (ships.GetChild(i).gameObject.activeSelf) s.Append(' ').Append(ships.GetChild(i).name);
-            s.Append('\n');
+            {
+                var box = factory.GetChild(i);
+                if (!box.gameObject.activeInHierarchy) continue;
+                var face = Find(box, "face").gameObject;
+                s.Append(' ').Append(face.activeSelf ? face.GetComponent<Image>().sprite.name.Replace("(Clone)", "")
+                    : Find(box, "box(Clone)") != null ? "gift" : "-");
+                if (Find(box, "icon").gameObject.activeSelf) s.Append('*');
+            }
+            s.Append('\n').Append(Items("sea/ships")).Append(Items("sea/unload"));
             foreach (var text in Canvas.GetComponentsInChildren<Text>())
                 if (text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(text.text))
                     s.Append($"  {Path(text.transform)}: {text.text.Replace("\n", " ")}\n");
             return s.ToString();
+        }
+
+        // The active children of an object by index, e.g. "sea/ships: 0 runningShip(Clone), 2 chest(Clone)".
+        static string Items(string path)
+        {
+            var t = Get(path).transform;
+            var items = Enumerable.Range(0, t.childCount).Where(i => t.GetChild(i).gameObject.activeSelf).Select(i => i + " " + t.GetChild(i).name);
+            return $"  {path}: {string.Join(", ", items)}\n";
         }
 
         static string Path(Transform t)

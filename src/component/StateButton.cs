@@ -21,7 +21,7 @@ namespace component
                 lastState = this.currentSelectionState;
                 // Normal and Highlighted both also fire onNotPress. Pressed fires only onPress,
                 // and any other state fires nothing.
-                if (lastState == SelectionState.Normal && onNormal != null)
+                if (lastState == SelectionState.Normal)
                 {
                     if (onNormal != null)
                         onNormal();
