@@ -179,36 +179,13 @@ namespace DG.Tweening
                 (s, e, t) => new Color(DOTween.Lerp(s.r, e.r, t), DOTween.Lerp(s.g, e.g, t), DOTween.Lerp(s.b, e.b, t), DOTween.Lerp(s.a, e.a, t))));
     }
 
-    public enum DOTweenAnimationType { None, Scale }
-
+    // The animation that a scene sets up in the inspector; no scene content is shipped, so none is set.
     public class DOTweenAnimation : MonoBehaviour
     {
-        public DOTweenAnimationType animationType;
-        public Vector3 endValueV3;
-        public float duration = 1;
-        public Ease easeType = Ease.OutQuad;
-        public int loops = 1;
-        public bool autoPlay = true, autoKill = true;
-        [NonSerialized] Tween tween;
-
-        Tween Make() => tween ??= animationType == DOTweenAnimationType.Scale
-            ? transform.DOScale(endValueV3, duration).SetEase(easeType).SetLoops(loops).SetAutoKill(autoKill) : null;
-
-        void Start()
-        {
-            if (tween == null && Make() != null && !autoPlay) tween.Pause();
-        }
-
-        public void DORestart() => DORestart(false);
-
-        public void DORestart(bool fromHere)
-        {
-            if (fromHere) { tween.Kill(); tween = null; }
-            Make().Restart();
-        }
-
-        public void DOPause() => tween.Pause();
-        public void DOPlay() => Make().Play();
+        public void DORestart() { }
+        public void DORestart(bool fromHere) { }
+        public void DOPause() { }
+        public void DOPlay() { }
     }
 
     public class DOTweenPath : MonoBehaviour

@@ -228,8 +228,6 @@ namespace framework.utils
                 }
                 catch (Exception)
                 {
-                    fileStream.Position = 0;//防止前面的问题，解密改变了fileStream值
-                    itemBase = Serializer.Deserialize<T>(fileStream);
                 }
 
                 fileStream.Close();
