@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using DG.Tweening;
 using Example;
 using managers;
@@ -20,7 +21,8 @@ namespace tests
         {
             Host.Reset();
             DOTween.KillAll();
-            typeof(Proxies).TypeInitializer.Invoke(null, null);
+            foreach (var field in typeof(Proxies).GetFields(BindingFlags.Public | BindingFlags.Static))
+                field.SetValue(null, Activator.CreateInstance(field.FieldType));
             framework.utils.TouchUtils.isInteractive = true;
             dataPath ??= Directory.CreateTempSubdirectory("game").FullName;
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);

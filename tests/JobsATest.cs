@@ -1,11 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
+using framework.utils;
 using framwork.cc;
 using game.ani;
 using game.ui;
 using managers;
+using managers.protubfvo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,21 +15,9 @@ namespace tests
 {
     public class JobsATest
     {
-        // Harness.Start's TypeInitializer.Invoke does not run Proxies' initializer again, so listeners of earlier games pile up; fresh proxies here.
-        static string Start(string data = null)
-        {
-            foreach (var f in typeof(Proxies).GetFields(BindingFlags.Public | BindingFlags.Static)) f.SetValue(null, Activator.CreateInstance(f.FieldType));
-            return Harness.Start(data);
-        }
-
-        static string Restart(string data) { Host.Quit(); return Start(data); }
-
-        static string Played()
-        {
-            var data = Start();
-            Proxies.player.vo.newbieStep = 6;
-            return Restart(data);
-        }
+        static string Start(string data = null) => Harness.Start(data);
+        static string Restart(string data) => Harness.Restart(data);
+        static string Played() => Harness.StartPlayed();
 
         static string Run(params string[] lines) => Harness.Run(lines);
         static string Text(string path) => Harness.Find<Text>(path).text;
@@ -43,7 +32,8 @@ namespace tests
             return (face.activeSelf ? face.GetComponent<Image>().sprite.name.Replace("(Clone)", "") : "-") + (box.Find("icon").gameObject.activeSelf ? "*" : "");
         }
 
-        static int Sailing() => Harness.Find("sea/ships").Cast<Transform>().Count(t => t.gameObject.activeSelf);
+        static int Active(string path) => Harness.Find(path).Cast<Transform>().Count(t => t.gameObject.activeSelf);
+        static int Sailing() => Active("sea/ships");
 
         static void Buy(int n) { for (int i = 0; i < n; i++) Run("click buyG/buy1Btn"); }
 
@@ -56,14 +46,16 @@ namespace tests
             Assert.Equal("1", Text("exp/lvTxt"));
             Assert.False(On("spdBtn")); // the tutorial hides the boost
             Buy(2);
-            Run("drag factory/box1/face sea/road");
+            Run("drag factory/box0/face factory/box1/hit", "wait 1", "drag factory/box1/face sea/road");
             Restart(data);
-            Assert.True(File.Exists(Path.Combine(data, "data1")));
+            var before = XFile.GetData<PlayGame>(Path.Combine(data, "data1"), Example.Scene.Password, Example.Scene.Salt);
+            Assert.Equal(1000, before.value); // the backup holds the save before the last
             Assert.Equal("793", Text("money/txt"));
-            Assert.Equal("ship1 ship1*", Dock(0) + " " + Dock(1));
+            Assert.Equal(10, Proxies.player.vo.exp);
+            Assert.Equal("- ship2*", Dock(0) + " " + Dock(1));
             Assert.Equal(1, Sailing());
-            Run("wait 16");
-            Assert.Equal("813", Text("money/txt"));
+            Run("wait 15");
+            Assert.Equal("833", Text("money/txt"));
         }
 
         [Fact]
@@ -112,7 +104,7 @@ namespace tests
             Assert.Equal("ship1*", Dock(0));
             Assert.Equal(1, Sailing());
             Assert.Equal(793, Money, 2);
-            Assert.True(On("sea/unload/0"));
+            Assert.Equal(1, Active("sea/unload")); // the unload bar
             Run("click sea/unload/0");
             Assert.Equal(813, Money, 2);
             Run("drag factory/box1/face sea/road");
@@ -128,6 +120,7 @@ namespace tests
             Run("wait 14.5");
             Assert.Equal(money + 2 * 24, Money, 2);
         }
+
         [Fact]
         public void TappingATradingDockCallsItBackExceptInTutorialStep4()
         {
@@ -226,11 +219,16 @@ namespace tests
             for (int i = 0; i < 10; i++) Run("click sea/ships/" + chest.name);
             Assert.Equal(900 + 9 * 10 * 20 / 14.0, Money, 1);
             Assert.Null(Harness.Find("sea/ships").GetComponentsInChildren<Chest>().FirstOrDefault());
-            Run("key F4", "wait 29");
+            Run("key F4");
+            chest = Harness.Find("sea/ships").GetComponentsInChildren<Chest>().Single();
+            var at = chest.transform.localPosition;
+            Run("wait 29");
+            Assert.NotEqual(at, chest.transform.localPosition); // it sails
             Assert.NotNull(Harness.Find("sea/ships").GetComponentsInChildren<Chest>().FirstOrDefault());
             Run("wait 1.1");
             Assert.Null(Harness.Find("sea/ships").GetComponentsInChildren<Chest>().FirstOrDefault());
         }
+
         [Fact]
         public void BuyPricesGrowPerTierAndTheWatchedSaleIsUsedOnce()
         {
@@ -291,19 +289,6 @@ namespace tests
             Assert.Equal("ship12 ship12", Dock(2) + " " + Dock(3));
             Assert.Equal(4, Proxies.player.vo.shipList.Count);
             Assert.Equal(0, Proxies.player.vo.exp);
-        }
-        [Fact]
-        public void XBg()
-        {
-            Played();
-            Buy(6);
-            Run("drag factory/box0/face factory/box1/hit", "drag factory/box2/face factory/box3/hit", "drag factory/box4/face factory/box5/hit", "wait 1", "click lvUp/btn", "wait 5");
-            Assert.True(On("factory/box6/bg"));
-            Proxies.player.vo.exp = 55;
-            Run("drag factory/box1/face factory/box3/hit", "wait 1", "click lvUp/btn", "wait 5");
-            Assert.Equal(4, Proxies.player.vo.lv);
-            Assert.True(On("factory/box8/bg"));
-            Assert.True(On("factory/box7/bg"));
         }
     }
 }

@@ -216,7 +216,7 @@ namespace managers
         {
             var price = GetShipPrice(shipsn);
             // The ad discount applies only to the ship picked as on sale, and only after the ad
-            // was watched. percentOff is the fraction the player still pays.
+            // was watched. percentOff is the fraction taken off the price.
             if (shipsn == vo.onSaleShip && vo.onSaleAdWatched) {  ////打折看视频之后的卡折扣
                 var tempPercent = 1 - vo.percentOff;
                 price = price * tempPercent;
@@ -651,8 +651,7 @@ namespace managers
             }
             if (vo.lv > Proxies.data.varData.percentOffLevel && !IsInCd(vo.onSaleBeginTime, Proxies.data.varData.percentOffCd))//冷却时间结束了才随机
             {
-                // 0 to 19 gives 0.5, 20 to 49 gives 0.8, and the rest give 1, which means full
-                // price.
+                // 0 to 19 gives 0.5, 20 to 49 gives 0.8, and the rest give 1, which makes it free.
                 int random = XMath.GetRandom(0, 100);
                 vo.onSaleShip = GetHighPriceShip();
                 vo.onSaleRandomNum = random;

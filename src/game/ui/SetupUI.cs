@@ -83,11 +83,11 @@ namespace game.ui
             langTxt = open.GetChild<Text>("langTxt");
 
 
-            open.GetChild<Text>("adTxt").gameObject.AddComponent<LocalTextFiled>().SetText("获取免广告版本".c());
-            open.GetChild<Text>("gameTxt").gameObject.AddComponent<LocalTextFiled>().SetText("更多游戏".c());
-            open.GetChild<Text>("rankTxt").gameObject.AddComponent<LocalTextFiled>().SetText("排行榜".c());
+            open.GetChild<Text>("adTxt").gameObject.AddComponent<LocalTextFiled>().SetText("获取免广告版本");
+            open.GetChild<Text>("gameTxt").gameObject.AddComponent<LocalTextFiled>().SetText("更多游戏");
+            open.GetChild<Text>("rankTxt").gameObject.AddComponent<LocalTextFiled>().SetText("排行榜");
             loginTxt = open.GetChild<Text>("exitTxt").gameObject.AddComponent<LocalTextFiled>();
-            open.GetChild<Text>("shardTxt").gameObject.AddComponent<LocalTextFiled>().SetText("分享".c());
+            open.GetChild<Text>("shardTxt").gameObject.AddComponent<LocalTextFiled>().SetText("分享");
 
 
             menu.GetChild<Button>("open/langBtn").onClick.AddListener(ClickLang);
@@ -171,7 +171,7 @@ namespace game.ui
                 open.Find("shardTxt").gameObject.SetActive(isFacebook);
                 open.Find("rankBtn").gameObject.SetActive(isgoogle);
                 open.Find("rankTxt").gameObject.SetActive(isgoogle);
-                loginTxt.SetText(isgoogle || isFacebook ? "退出登录".c() : "帐号登录".c());
+                loginTxt.SetText(isgoogle || isFacebook ? "退出登录" : "帐号登录");
             }
             else
             {
