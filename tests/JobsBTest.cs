@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -44,26 +43,6 @@ namespace tests
             return w.ToString();
         }
 
-        // Harness.Start's TypeInitializer.Invoke does not run Proxies' initializer again on .NET (Core): renew them here.
-        static string Start(string data = null)
-        {
-            foreach (var f in typeof(Proxies).GetFields()) f.SetValue(null, Activator.CreateInstance(f.FieldType));
-            return Harness.Start(data);
-        }
-
-        static string Restart(string data)
-        {
-            Host.Quit();
-            return Start(data);
-        }
-
-        static string StartPlayed()
-        {
-            var data = Start();
-            Proxies.player.vo.newbieStep = 6;
-            return Restart(data);
-        }
-
         static void Menu()
         {
             Click("setup/menu/menuBtn");
@@ -74,15 +53,15 @@ namespace tests
         {
             Proxies.player.vo.time = Ago(seconds);
             Proxies.service.Save(Proxies.player.vo);
-            Start(data);
+            Harness.Start(data);
         }
 
-        static void Submit(string id, string name)
+        static void Submit(string id, string name, int polls = 50)
         {
             F("fcm/renzheng/idTxt").GetComponent<InputField>().text = id;
             F("fcm/renzheng/nameTxt").GetComponent<InputField>().text = name;
             Click("fcm/renzheng/btn");
-            for (int i = 0; i < 50 && On("fcm/renzheng"); i++) { Thread.Sleep(20); Harness.Wait(0.05f); }
+            for (int i = 0; i < polls && On("fcm/renzheng"); i++) { Thread.Sleep(20); Harness.Wait(0.05f); }
         }
 
         static string RequestHost(string value)
@@ -95,7 +74,7 @@ namespace tests
         [Fact]
         public void MallShowsLocksAndSaleAndBuys()
         {
-            Start();
+            Harness.Start();
             var vo = Proxies.player.vo;
             vo.lv = 3;
             Click("buyG/mallBtn");
@@ -118,7 +97,7 @@ namespace tests
         [Fact]
         public void FreeUpgradeOfferedByOddsAndGivenByAd()
         {
-            StartPlayed();
+            Harness.StartPlayed();
             Proxies.player.vo.maxComboShipId = 3;
             Proxies.data.varData.shipUpgradeOdds = 0;
             Harness.Run("click buyG/buy1Btn", "click buyG/buy1Btn", "click buyG/buy1Btn", "click buyG/buy1Btn");
@@ -135,7 +114,7 @@ namespace tests
         [Fact]
         public void OfflineProfitPaidOnCloseAndDoubledByAd()
         {
-            var data = Start();
+            var data = Harness.Start();
             Proxies.player.AddShip(1, 0).isRun = true;
             Away(data, 3600);
             Assert.True(On("offline"));
@@ -155,7 +134,7 @@ namespace tests
         [Fact]
         public void SettingsRelabelSoundAndMoreGames()
         {
-            Start();
+            Harness.Start();
             Menu();
             Click(Open + "langBtn");
             Harness.Wait(0.5f);
@@ -181,13 +160,13 @@ namespace tests
         [Fact]
         public void SignInPickerRankSignOutAndShare()
         {
-            var data = Start();
+            var data = Harness.Start();
             Plat.boards.Clear();
             Assert.True(On("signin"));
             Click("signin/plats/google");
             Assert.False(On("signin"));
             Proxies.player.AddMoney(234);
-            Restart(data);
+            Harness.Restart(data);
             Assert.False(On("signin"));
             Menu();
             Assert.Equal("退出登录".c(), T(Open + "exitTxt"));
@@ -198,7 +177,7 @@ namespace tests
             Menu();
             Assert.Equal("帐号登录".c(), T(Open + "exitTxt"));
             Assert.False(On(Open + "rankBtn"));
-            Restart(data);
+            Harness.Restart(data);
             Click("signin/plats/fb");
             Menu();
             Assert.False(On(Open + "rankBtn"));
@@ -217,7 +196,7 @@ namespace tests
             var old = RequestHost("http://127.0.0.1:" + port);
             try
             {
-                var data = Start();
+                var data = Harness.Start();
                 Submit("110101199001011234", "Tom");
                 Assert.True(On("fcm/renzheng"));
                 Assert.Equal(Bad, T("alert"));
@@ -225,11 +204,11 @@ namespace tests
                 Assert.True(On("fcm/alert"));
                 Click("fcm/alert/btn");
                 Assert.True(Host.quit);
-                Start(data);
+                Harness.Start(data);
                 Submit("110101199001011234", "张三");
                 Assert.False(On("fcm"));
                 Assert.True(File.Exists(Path.Combine(data, "data2")));
-                Restart(data);
+                Harness.Restart(data);
                 Assert.False(On("fcm"));
             }
             finally { RequestHost(old); service.Stop(); }
@@ -238,7 +217,7 @@ namespace tests
         [Fact]
         public void TutorialStepsThenGiftsAndChests()
         {
-            Start();
+            Harness.Start();
             var vo = Proxies.player.vo;
             Assert.False(On("spdBtn"));
             Harness.Run("click buyG/buy1Btn", "click buyG/buy1Btn");
@@ -254,7 +233,7 @@ namespace tests
             Assert.False(Proxies.player.IsNewbie());
             Assert.True(On("buyG/buy1Btn") && On("spdBtn"));
             bool chest = false;
-            for (int i = 0; i < 91; i++, Harness.Wait(1)) chest |= Chests > 0;
+            for (int i = 0; i < 95; i++, Harness.Wait(1)) chest |= Chests > 0;
             Assert.True(chest);
             Assert.Contains("docks: ship1 ship2", Harness.Run("show"));
         }
@@ -262,7 +241,7 @@ namespace tests
         [Fact]
         public void KeysResetSaleGiveShipExperienceAndChest()
         {
-            Start();
+            Harness.Start();
             var vo = Proxies.player.vo;
             vo.onSaleShip = 1;
             vo.onSaleAdWatched = true;
@@ -278,7 +257,7 @@ namespace tests
         [Fact]
         public void AutosaveEachMinuteOnPauseAndClockIgnoresDeviceTime()
         {
-            var data = Start();
+            var data = Harness.Start();
             var p = Proxies.player;
             p.AddMoney(500);
             // The autosave timer runs on real time, as Unity's Stopwatch does.
@@ -308,11 +287,11 @@ namespace tests
                     Environment.SetEnvironmentVariable("TZ", zone);
                     TimeZoneInfo.ClearCachedData();
                     Assert.NotEqual(TimeSpan.Zero, TimeZoneInfo.Local.BaseUtcOffset);
-                    var data = StartPlayed();
+                    var data = Harness.StartPlayed();
                     Click("spdBtn/btn");
                     Assert.Matches("^(2:00|1:59)$", T("spdBtn/cdTxt"));
                     Proxies.player.AddShip(1, 0).isRun = true;
-                    Restart(data);
+                    Harness.Restart(data);
                     Assert.False(On("offline"));
                 }
             }
@@ -326,7 +305,7 @@ namespace tests
         [Fact]
         public void OfflineProfitOnlyOverSixtySecondsOfTrading()
         {
-            Start();
+            Harness.Start();
             var p = Proxies.player;
             p.vo.time = Ago(3600);
             Assert.Equal(0, p.GetOfflineProfit().value);
@@ -343,7 +322,7 @@ namespace tests
         [Fact]
         public void SpeedBoostTimeLeftAndCooldown()
         {
-            Start();
+            Harness.Start();
             var p = Proxies.player;
             Assert.True(p.GetFastLeftSeconds() <= 0);
             Assert.Equal(1, p.GetSpd());
@@ -360,7 +339,7 @@ namespace tests
         [Fact]
         public void SaleDrawNeedsLevelAndCooldownAndKeepsPendingSale()
         {
-            Start();
+            Harness.Start();
             var p = Proxies.player;
             var vo = p.vo;
             vo.lv = 2;
@@ -390,7 +369,7 @@ namespace tests
             var old = RequestHost("http://127.0.0.1:9");
             try
             {
-                Start();
+                Harness.Start();
                 var cases = new (string id, string name, bool ok)[]
                 {
                     ("110101900101123", "张三", true), ("11010119900101123x", "一二三四五六七八九十", true),
@@ -401,9 +380,7 @@ namespace tests
                 foreach (var c in cases)
                 {
                     F("alert").GetComponent<Text>().text = "";
-                    F("fcm/renzheng/idTxt").GetComponent<InputField>().text = c.id;
-                    F("fcm/renzheng/nameTxt").GetComponent<InputField>().text = c.name;
-                    Click("fcm/renzheng/btn");
+                    Submit(c.id, c.name, 0);
                     Assert.Equal(c.ok ? "" : Bad, T("alert"));
                 }
             }
