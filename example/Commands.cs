@@ -1,6 +1,7 @@
 // The host's typed input: one command a line, run on the frame thread.
 //   click <path>            a Button's onClick, else the pointer down, up and click handlers there
 //   drag <face path> <path> pointer down, drag and up from a dock's ship face, dropped on the target
+//   type <path> <text>      the text of an InputField
 //   key F1                  a key held during the next frame
 //   wait <seconds>          keeps running frames
 //   show                    money and level, and each visible Text under the Canvas with its path
@@ -58,6 +59,9 @@ namespace Example
                 {
                     case "click": return Click(Get(words[1]));
                     case "drag": return Drag(Get(words[1]), Get(words[2]));
+                    case "type":
+                        Get(words[1]).GetComponent<InputField>().text = string.Join(' ', words[2..]);
+                        return $"typed {words[1]}\n";
                     case "key":
                         Input.Press(Enum.Parse<KeyCode>(words[1], true));
                         Step();
