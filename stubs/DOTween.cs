@@ -10,9 +10,9 @@ using UnityEngine.UI;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, OutQuad, InOutCubic, OutExpo }
+    public enum Ease { Linear, OutQuad, InOutCubic, OutExpo }
     public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Ignore, Full3D }
 
     public abstract class Tween
     {
@@ -116,7 +116,6 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static T Pause<T>(this T t) where T : Tween { if (t != null && !t.killed) t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { if (t != null && !t.killed) t.playing = true; return t; }
 
         public static T Restart<T>(this T t, bool includeDelay = true) where T : Tween
         {
@@ -202,7 +201,6 @@ namespace DG.Tweening.Core
     public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
     {
         public T2 startValue, endValue;
-        public TPlugOptions plugOptions;
         public DOGetter<T1> getter;
         public DOSetter<T1> setter;
         readonly Func<T1, T2, T2> begin;
@@ -231,15 +229,13 @@ namespace DG.Tweening.Plugins.Core.PathCore
 {
     public struct ControlPoint
     {
-        public Vector3 a, b;
-        public ControlPoint(Vector3 a, Vector3 b) { this.a = a; this.b = b; }
+        public Vector3 a;
+        public ControlPoint(Vector3 a, Vector3 b) { this.a = a; }
     }
 
     // The path from the tween's start through each waypoint, walked in straight segments by length.
     public class Path
     {
-        public PathType type;
-        public int subdivisionsXSegment;
         public Vector3[] wps;
         public float length;
         readonly Vector3[] points;
@@ -247,7 +243,7 @@ namespace DG.Tweening.Plugins.Core.PathCore
 
         public Path(PathType type, Vector3[] waypoints, int subdivisionsXSegment, Color? gizmoColor = null)
         {
-            this.type = type; this.subdivisionsXSegment = subdivisionsXSegment; points = waypoints;
+            points = waypoints;
         }
 
         internal Path From(Vector3 start)

@@ -1,9 +1,7 @@
 // Stand-in for TextMeshPro (TMPro): the input validator base that TMP_DigitValidator overrides.
-using UnityEngine;
-
 namespace TMPro
 {
-    public abstract class TMP_InputValidator : ScriptableObject
+    public abstract class TMP_InputValidator
     {
         public abstract char Validate(ref string text, ref int pos, char ch);
     }

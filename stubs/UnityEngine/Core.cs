@@ -20,14 +20,9 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object o) => o is Object ob ? this == ob : o == null && destroyed;
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static Object Instantiate(Object original) => Clone.Make(original, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Clone.Make(original, parent, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone.Make(original, parent, instantiateInWorldSpace);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone.Make(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone.Make(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone.Make(original, parent, worldPositionStays);
@@ -48,7 +43,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool active = true, scene = true;
         [NonSerialized] Transform _transform;
-        public string tag = "Untagged";
 
         public GameObject(string name)
         {
@@ -78,7 +72,7 @@ namespace UnityEngine
             c.go = this;
             components.Add(c);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                foreach (var t in new[] { r.m_Type0 })
                     if (t != null && Get(t) == null) AddComponent(t);
             c.Added();
             if (c is MonoBehaviour mb) mb.Sync(scene && activeInHierarchy);
@@ -143,8 +137,6 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object { }
-
     public class Component : Object
     {
         [NonSerialized] internal GameObject go;
@@ -152,7 +144,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         internal virtual void Added() { }
@@ -175,7 +166,6 @@ namespace UnityEngine
         public bool enabled
         {
             get => _enabled;
-            set { if (_enabled == value) return; _enabled = value; if (this is MonoBehaviour mb) mb.Sync(go.scene && go.activeInHierarchy); }
         }
         public bool isActiveAndEnabled => _enabled && go.activeInHierarchy;
     }
@@ -212,7 +202,6 @@ namespace UnityEngine
         }
 
         public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Pending { mb = this, name = methodName, time = Time.time + Math.Max(0, time) });
-        public void CancelInvoke() => Host.invokes.RemoveAll(p => p.mb == (object)this);
         public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(p => p.mb == (object)this && p.name == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -224,14 +213,13 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class AsyncOperation : YieldInstruction
+    public sealed class WaitForEndOfFrame { }
+    public class AsyncOperation
     {
         public virtual bool isDone => true;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -292,7 +280,6 @@ namespace UnityEngine
                 if (!c.Waiting && !c.Advance()) coroutines.Remove(c);
             }
             try { onFrame?.Invoke(); } catch (Exception e) { LogException(e); }
-            foreach (var b in all) if (b.on && b.started && !b.destroyed) b.Call("LateUpdate");
             Input.keys.Clear();
         }
 
@@ -361,7 +348,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.name) { active = src.active, tag = src.tag };
+            var g = new GameObject(src.name) { active = src.active };
             map[src] = g;
             g.transform.CopyFrom(src.transform);
             map[src.transform] = g.transform;
@@ -444,16 +431,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine(message);
     }
 
@@ -471,18 +455,13 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static bool anyKey => keys.Count > 0;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static void Press(KeyCode key) => keys.Add(key);
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        Mouse0 = 323, Mouse1, Mouse2,
+        F1 = 282, F2, F3, F4,
+        Mouse0 = 323,
     }
 }
 

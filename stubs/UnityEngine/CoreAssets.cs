@@ -29,8 +29,7 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, float> values = new Dictionary<string, float>();
-        public Shader shader;
-        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
+        public Material(Shader shader) { name = shader?.name ?? ""; }
         public void SetInt(string name, int value) => values[name] = value;
         public void SetFloat(string name, float value) => values[name] = value;
         public int GetInt(string name) => (int)GetFloat(name);
@@ -131,14 +130,14 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { Android = 11 }
 
     public enum SystemLanguage
     {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
         Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
         Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18,
+        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
     }
 
     public static class Application
@@ -260,7 +259,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         readonly Type type;
         public AndroidJavaClass(string className)
@@ -275,7 +274,6 @@ namespace UnityEngine
         }
         public void CallStatic(string methodName, params object[] args) => Call(methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => (T)Convert.ChangeType(Call(methodName, args), typeof(T));
-        public void Dispose() { }
     }
 }
 

@@ -15,7 +15,7 @@ namespace UnityEngine
 
         internal virtual void CopyFrom(Transform t) { lp = t.lp; ls = t.ls; lr = t.lr; }
 
-        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform parent { get => parentT; }
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -78,7 +78,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => lp; set => lp = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
         public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
         public Vector3 position
         {
@@ -106,7 +105,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position, new Vector3(0, 1, 0));
-        public void LookAt(Transform target) => LookAt(target.position);
     }
 
     public sealed class RectTransform : Transform
@@ -166,7 +164,7 @@ namespace UnityEngine
             {
                 all.RemoveAll(c => c.destroyed);
                 var live = all.Where(c => c.enabled && c.go.activeInHierarchy).ToList();
-                return live.FirstOrDefault(c => c.go.tag == "MainCamera" || c.go.name == "Main Camera") ?? live.FirstOrDefault();
+                return live.FirstOrDefault(c => c.go.name == "Main Camera") ?? live.FirstOrDefault();
             }
         }
         public int pixelWidth => Screen.width;
@@ -194,6 +192,5 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
     }
 }

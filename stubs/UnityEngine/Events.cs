@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         protected readonly List<TAction> calls = new List<TAction>();
 
         public void AddListener(TAction call) { calls.Add(call); }
-        public void RemoveListener(TAction call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
     }
 

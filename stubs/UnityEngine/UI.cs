@@ -44,15 +44,14 @@ namespace UnityEngine.UI
         [SerializeField] int m_FontSize = 14;
 
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public int fontSize { get => m_FontSize; set => m_FontSize = value; }
         // No font here: each character is taken as half the font size wide.
         public virtual float preferredWidth => m_Text.Length * m_FontSize * 0.5f;
     }
 
     // Pointer handlers keep the selection state; a host delivers them with ExecuteEvents.
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler
     {
-        protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
+        protected enum SelectionState { Normal, Highlighted, Pressed, Disabled }
 
         [SerializeField] bool m_Interactable = true;
         [NonSerialized] bool isPointerInside, isPointerDown;
@@ -63,10 +62,9 @@ namespace UnityEngine.UI
         protected SelectionState currentSelectionState =>
             !IsInteractable() ? SelectionState.Disabled : isPointerDown ? SelectionState.Pressed : isPointerInside ? SelectionState.Highlighted : SelectionState.Normal;
 
-        public virtual void OnPointerDown(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) isPointerDown = true; }
-        public virtual void OnPointerUp(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) isPointerDown = false; }
+        public virtual void OnPointerDown(PointerEventData eventData) { isPointerDown = true; }
+        public virtual void OnPointerUp(PointerEventData eventData) { isPointerDown = false; }
         public virtual void OnPointerEnter(PointerEventData eventData) { isPointerInside = true; }
-        public virtual void OnPointerExit(PointerEventData eventData) { isPointerInside = false; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -75,11 +73,11 @@ namespace UnityEngine.UI
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick { get => m_OnClick; }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && isActiveAndEnabled && IsInteractable()) m_OnClick.Invoke();
+            if (isActiveAndEnabled && IsInteractable()) m_OnClick.Invoke();
         }
     }
 
@@ -98,7 +96,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && isActiveAndEnabled && IsInteractable()) isOn = !isOn;
+            if (isActiveAndEnabled && IsInteractable()) isOn = !isOn;
         }
     }
 
