@@ -65,6 +65,14 @@ namespace game
             return open;
         }
 
+        /// <summary>
+        /// A ship dropped on this dock merges: the dock holds its tier, and a next tier exists.
+        /// </summary>
+        bool MergesWith(ShipFactoryBox box, ShipDetail ship)
+        {
+            return box.ship != null && box.ship.shipsn == ship.shipsn && Proxies.data.ship.CanMerge(ship.shipsn);
+        }
+
         private void BeginDrag(Event e)
         {
             var evt = e as DragEvent;
@@ -75,8 +83,7 @@ namespace game
             foreach (var box in boxList)
             {
                 box.SetRayCast(false);
-                box.ShowComboAlert(box != dragBox && box.ship != null && !box.isRun()
-                    && box.ship.shipsn == evt.dragShip.shipsn && Proxies.data.ship.CanMerge(box.ship.shipsn));
+                box.ShowComboAlert(box != dragBox && !box.isRun() && MergesWith(box, evt.dragShip));
             }
             roadPanel.SetFillRayCast(false);
             recycle.ReadyEat();
@@ -134,7 +141,7 @@ namespace game
                 Proxies.player.ToBox(ship, to);
                 flyFace.FeiToBox(to);
             }
-            else if (to.ship.shipsn == ship.shipsn && Proxies.data.ship.CanMerge(ship.shipsn))
+            else if (MergesWith(to, ship))
             {
                 Proxies.player.Merge(ship, to.ship, to);
                 from.Clear();

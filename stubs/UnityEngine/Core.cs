@@ -72,8 +72,7 @@ namespace UnityEngine
             c.go = this;
             components.Add(c);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0 })
-                    if (t != null && Get(t) == null) AddComponent(t);
+                if (r.m_Type0 != null && Get(r.m_Type0) == null) AddComponent(r.m_Type0);
             c.Added();
             if (c is MonoBehaviour mb) mb.Sync(scene && activeInHierarchy);
             return c;
