@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using DG.Tweening;
 using Example;
+using framwork.cc;
 using managers;
 using UnityEngine;
 
@@ -24,6 +25,10 @@ namespace tests
             foreach (var field in typeof(Proxies).GetFields(BindingFlags.Public | BindingFlags.Static))
                 field.SetValue(null, Activator.CreateInstance(field.FieldType));
             framework.utils.TouchUtils.isInteractive = true;
+            // The language state that C keeps: no table loaded, no language, no bound labels.
+            typeof(C).GetField("langDict", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            C.currLang = null;
+            C.txtList.Clear();
             dataPath ??= Directory.CreateTempSubdirectory("game").FullName;
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
             Scene.Build();
@@ -47,8 +52,14 @@ namespace tests
 
         public static void Wait(float seconds) => Commands.Wait(seconds);
 
-        /// <summary>An object under the Canvas by path.</summary>
-        public static Transform Find(string path) => GameObject.Find("Canvas").transform.Find(path);
+        /// <summary>An object under the Canvas by path, or null where a part is missing.</summary>
+        public static Transform Find(string path)
+        {
+            var t = GameObject.Find("Canvas").transform;
+            foreach (var name in path.Split('/'))
+                if ((t = Commands.Find(t, name)) == null) return null;
+            return t;
+        }
 
         public static T Find<T>(string path) where T : Component => Find(path).GetComponent<T>();
 

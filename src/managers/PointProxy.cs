@@ -1,3 +1,4 @@
+using com.xun;
 using com.xun.events;
 using UnityEngine;
 

@@ -83,11 +83,11 @@ namespace game.ui
             langTxt = open.GetChild<Text>("langTxt");
 
 
-            open.GetChild<Text>("adTxt").gameObject.AddComponent<LocalTextFiled>().SetText("获取免广告版本");
-            open.GetChild<Text>("gameTxt").gameObject.AddComponent<LocalTextFiled>().SetText("更多游戏");
-            open.GetChild<Text>("rankTxt").gameObject.AddComponent<LocalTextFiled>().SetText("排行榜");
+            open.GetChild<Text>("adTxt").gameObject.AddComponent<LocalTextFiled>().SetText("获取免广告版本".c());
+            open.GetChild<Text>("gameTxt").gameObject.AddComponent<LocalTextFiled>().SetText("更多游戏".c());
+            open.GetChild<Text>("rankTxt").gameObject.AddComponent<LocalTextFiled>().SetText("排行榜".c());
             loginTxt = open.GetChild<Text>("exitTxt").gameObject.AddComponent<LocalTextFiled>();
-            open.GetChild<Text>("shardTxt").gameObject.AddComponent<LocalTextFiled>().SetText("分享");
+            open.GetChild<Text>("shardTxt").gameObject.AddComponent<LocalTextFiled>().SetText("分享".c());
 
 
             menu.GetChild<Button>("open/langBtn").onClick.AddListener(ClickLang);

@@ -103,7 +103,7 @@ namespace game.ui.panels
             seat.gameObject.SetActive(showUnLockSeat);
             ship.gameObject.SetActive(showUnLockShip);
 
-            nameTxt.SetText("等级提升");
+            nameTxt.SetText(C.c("等级提升"));
             this.transform.gameObject.SetActive(true);
 
             if (showUnLockShip)

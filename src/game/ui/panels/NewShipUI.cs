@@ -42,7 +42,7 @@ namespace game.ui.panels
             btn1 = transform.GetChild<Button>("btn1");
             btn2 = transform.GetChild<Button>("btn2");
 
-            btn2.transform.Find("txt").gameObject.AddComponent<LocalTextFiled>().SetText("免费升级");
+            btn2.transform.Find("txt").gameObject.AddComponent<LocalTextFiled>().SetText(C.c("免费升级"));
 
             btn1.onClick.AddListener(ClickBtn1);
             btn2.onClick.AddListener(ClickBtn2);
@@ -79,7 +79,7 @@ namespace game.ui.panels
             this.btn2.gameObject.SetActive(false);
 
             this.closeBtn.gameObject.SetActive(false);
-            nameTxt.SetText("解锁新船");
+            nameTxt.SetText(C.c("解锁新船"));
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace game.ui.panels
             this.btn2.gameObject.SetActive(true);
 
             this.closeBtn.gameObject.SetActive(true);
-            nameTxt.SetText("免费升级");
+            nameTxt.SetText(C.c("免费升级"));
         }
 
         void ClickBtn1()

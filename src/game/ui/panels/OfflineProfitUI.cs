@@ -31,7 +31,7 @@ public class OfflineProfitUI
         Button btn = transform.GetChild<Button>("closeBtn");
         btn.onClick.AddListener(this.ClickClose);
 
-        nameTxt.gameObject.AddComponent<LocalTextFiled>().SetText("离线收益");
+        nameTxt.gameObject.AddComponent<LocalTextFiled>().SetText(C.c("离线收益"));
 
 
         Button btn2 = transform.GetChild<Button>("btn2");
