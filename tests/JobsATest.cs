@@ -198,11 +198,15 @@ namespace tests
         public void GiftShipsArriveAndTheBoxOpensOnATapOrByItself()
         {
             Played();
+            float start = Time.time;
             var gift = WaitFor<GiftAni>("factory", 61);
             Assert.Equal("box0", gift.parent.name);
             Assert.Equal("-", Dock(0));
             Run("click factory/box0/" + gift.name);
             Assert.Equal("ship1", Dock(0));
+            // One chain: the first gift comes within 60 seconds, the next 30 to 60 seconds after it.
+            Harness.Wait(start + 60.05f - Time.time);
+            Assert.Single(Proxies.player.vo.shipList);
             gift = WaitFor<GiftAni>("factory/box1", 61);
             Assert.Equal("-", Dock(1));
             Run("wait 5.1");

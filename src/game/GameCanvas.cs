@@ -102,6 +102,7 @@ namespace game
             player.AddEventListener(AlertEvent.SHOW_ALERT, ShowAlert);
             dispatcher.AddEventListener(DragEvent.CLICK_RETURN, e => player.ReturnShip((e as DragEvent).dragShip));
             dispatcher.AddEventListener(RunEvent.BUSINESS, Business);
+            Proxies.plat.AddEventListener("显示登录", e => signin.Show());
             Proxies.ads.AddEventListener("得到奖励", Rewarded);
             Proxies.ads.AddEventListener("CLOSE_BLOCKER", e => blocker.SetActive(false));
 
@@ -118,7 +119,7 @@ namespace game
             if (profit > 0) offline.Show(profit);
             signin.Init();
             fcm.Init();
-            newbie.Init(factory, roadPanel);
+            if (player.IsNewbie()) newbie.Init(factory, roadPanel);
             player.CheckTime();
         }
 
