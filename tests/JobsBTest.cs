@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using com.lorronex.tools;
-using Example;
 using framework;
 using framework.utils;
 using framwork.cc;
@@ -21,12 +20,7 @@ namespace tests
         const string Row = "mall/shipGroup/view/content/", Open = "setup/menu/open/", Bad = "您输入的姓名和身份证号码不匹配";
 
         // Paths as the example's commands read them (a number is a child index).
-        static Transform F(string path)
-        {
-            var t = GameObject.Find("Canvas").transform;
-            foreach (var name in path.Split('/')) t = Commands.Find(t, name);
-            return t;
-        }
+        static Transform F(string path) => Harness.Find(path);
 
         static string T(string path) => F(path).GetComponent<Text>().text;
         static bool On(string path) => F(path).gameObject.activeInHierarchy;
@@ -162,6 +156,10 @@ namespace tests
         {
             var data = Harness.Start();
             Plat.boards.Clear();
+            Assert.False(On("signin")); // a new record plays as "self"
+            Menu();
+            Assert.Equal("帐号登录".c(), T(Open + "exitTxt"));
+            Click(Open + "exitBtn");
             Assert.True(On("signin"));
             Click("signin/plats/google");
             Assert.False(On("signin"));
@@ -178,7 +176,14 @@ namespace tests
             Assert.Equal("帐号登录".c(), T(Open + "exitTxt"));
             Assert.False(On(Open + "rankBtn"));
             Harness.Restart(data);
+            Click("signin/closeBtn");
+            Assert.False(On("signin"));
+            Assert.Null(Proxies.player.vo.signPlat);
+            Harness.Wait(0.5f);
+            Menu();
+            Click(Open + "exitBtn");
             Click("signin/plats/fb");
+            Harness.Wait(0.5f);
             Menu();
             Assert.False(On(Open + "rankBtn"));
             Assert.Contains("[Plat] share: ", Out(() => Click(Open + "shardBtn")));

@@ -61,7 +61,7 @@ namespace managers
 
         public void ShowSignin()
         {
-            SignIn();
+            DispatchEvent("显示登录");
         }
 
         void SignIn()

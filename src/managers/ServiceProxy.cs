@@ -48,6 +48,7 @@ namespace managers
                 data.exponent = money.coreExponent;
               
                 data.time = framework.Core.timer.Now().ToFileTimeUtc();
+                data.signPlat = "self";
                 XFile.SaveData<PlayGame>(dataPath, data,key,key2);
                 Save(data);
             }

@@ -9,7 +9,8 @@ using utils;
 namespace game.ui.panels
 {
     /// <summary>
-    /// Sign-in platform picker, shown only when the player has no saved platform.
+    /// Sign-in platform picker, shown at start only when the player has no saved platform, and
+    /// on request from the settings menu.
     /// </summary>
     public class SigninUI
     {
@@ -37,6 +38,14 @@ namespace game.ui.panels
                 // A saved platform is applied at once without showing the picker.
                 Proxies.plat.SetSignPlat(Proxies.player.vo.signPlat);
             }
+        }
+
+        /// <summary>
+        /// Opens the picker on request (PlatProxy.ShowSignin, from the settings menu).
+        /// </summary>
+        public void Show()
+        {
+            this.transform.gameObject.SetActive(true);
         }
 
         void ClickGoogle()
