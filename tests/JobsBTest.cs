@@ -179,7 +179,6 @@ namespace tests
             Click("signin/closeBtn");
             Assert.False(On("signin"));
             Assert.Null(Proxies.player.vo.signPlat);
-            Harness.Wait(0.5f);
             Menu();
             Click(Open + "exitBtn");
             Click("signin/plats/fb");
