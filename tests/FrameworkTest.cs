@@ -55,6 +55,7 @@ namespace tests
             neg.value = 5;
             Is(neg, 0.05, 0);
             Assert.Equal(2500500, V(2500.5, 3).ToLong());
+            Assert.Equal(2500500, V(2500.5, 3).ToInt());
         }
 
         [Fact]
@@ -300,6 +301,8 @@ namespace tests
                 var loader = new AbLoader("http://cdn.example/ab/", item);
                 Assert.Equal("COMPLETE", Await(loader, l => got = ((AbLoader)l).bytesDownloaded));
                 Assert.Equal(5f, got);
+                Assert.Equal((5f, 1f), (loader.bytesDownloaded, loader.progress));
+                Assert.Equal(0f, new Loader().progress);
                 Assert.Equal("ui_abc", loader.res);
             }
             finally { http.Close(); Environment.SetEnvironmentVariable("GAME_REQUEST_HOST", null); }
@@ -421,6 +424,12 @@ namespace tests
             Assert.Equal("More games", txt.text);
             label.SetText("{0} x{1}", "a", 2);
             Assert.Equal("a x2", txt.text);
+            var keyed = new GameObject("keyed");
+            keyed.SetActive(false);
+            keyed.AddComponent<Text>();
+            keyed.AddComponent<LocalTextFiled>().baseKey = "更多游戏";
+            keyed.SetActive(true);
+            Assert.Equal("More games", keyed.GetComponent<Text>().text);
             var ui = CultureInfo.CurrentUICulture;
             try
             {

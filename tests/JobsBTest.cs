@@ -86,6 +86,18 @@ namespace tests
             Assert.Equal("107", T(Row + "txtGroup/0/moneyTxt"));
             Assert.Equal(0, vo.onSaleShip);
             Assert.True(Proxies.player.IsInCd(vo.onSaleBeginTime, 300));
+            // The sale moves to another ship: the old row keeps no ad offer.
+            Click("mall/closeBtn");
+            Harness.Run("key F1");
+            Click("buyG/mallBtn");
+            Assert.True(On(Row + "group/0/adBtn"));
+            Click("mall/closeBtn");
+            vo.maxComboShipId = 3;
+            Harness.Run("key F1");
+            Click("buyG/mallBtn");
+            Assert.Equal(2, vo.onSaleShip);
+            Assert.False(On(Row + "group/0/adBtn") || On(Row + "txtGroup/0/adTxt"));
+            Assert.True(On(Row + "group/1/adBtn"));
         }
 
         [Fact]

@@ -358,7 +358,7 @@ namespace utils
 
         public int ToInt()
         {
-            return (int)coreValue * (int)Math.Pow(10, coreExponent);
+            return (int)(coreValue * Math.Pow(10, coreExponent));
         }
 
         /// <summary>

@@ -37,14 +37,14 @@ namespace UnityEngine.Networking
         static readonly HttpClient client = new HttpClient();
         readonly CancellationTokenSource cts = new CancellationTokenSource();
         readonly WWWForm form;
-        volatile bool done;
+        volatile bool done, disposed;
         volatile float progress;
 
         readonly string url, method;
         public string error { get; private set; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public bool isDone => done;
-        public float downloadProgress => done ? 1f : progress;
+        public float downloadProgress => disposed ? throw new ObjectDisposedException(nameof(UnityWebRequest)) : done ? 1f : progress;
 
         UnityWebRequest(string url, string method, WWWForm form) { this.url = url; this.method = method; this.form = form; }
 
@@ -86,6 +86,6 @@ namespace UnityEngine.Networking
             done = true;
         }
 
-        public void Dispose() { cts.Cancel(); }
+        public void Dispose() { disposed = true; cts.Cancel(); }
     }
 }

@@ -85,9 +85,11 @@ namespace framework.utils
                     fileStream.Position = 0;//防止前面的问题，deCompressStream改变了fileStream值
                     itemBase = Serializer.Deserialize(type, fileStream);
                 }
-
-                fileStream.Close();
-                fileStream.Dispose();
+                finally
+                {
+                    fileStream.Close();
+                    fileStream.Dispose();
+                }
             }
             return itemBase;
         }
@@ -152,9 +154,11 @@ namespace framework.utils
                     fileStream.Position = 0;//防止前面的问题，解密改变了fileStream值
                     itemBase = Serializer.Deserialize<T>(fileStream);
                 }
-
-                fileStream.Close();
-                fileStream.Dispose();
+                finally
+                {
+                    fileStream.Close();
+                    fileStream.Dispose();
+                }
             }
             return (T)itemBase;
         }

@@ -6,7 +6,7 @@ namespace framwork.cc
 {
     public class LocalTextFiled: MonoBehaviour
     {
-        private object[] formats;
+        private object[] formats = new object[0];
         public string baseKey;
         private string currKey;
 

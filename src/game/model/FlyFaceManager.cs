@@ -42,8 +42,8 @@ namespace game.model
             // leaves the box.
             currFace = facePool.Pop(e.dragShip);
             currFace.gameObject.transform.localScale = box.transform.localScale;
-            // Every popped face is added to currList and is never taken out here.
-            currList.Add(currFace);
+            // A face reused from the pool is listed once.
+            if (!currList.Contains(currFace)) currList.Add(currFace);
             currFace.gameObject.transform.position = GetDragFacePos(e.pointer);
         }
 

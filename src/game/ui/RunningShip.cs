@@ -83,6 +83,7 @@ namespace game.ui
             if (resSn != ship.shipsn)
             {
                 img.sprite = UnityEngine.Object.Instantiate(ship.data.res) as Sprite;
+                resSn = ship.shipsn;
             }
             gameObject.SetActive(true);
             this.roadid = roadid;

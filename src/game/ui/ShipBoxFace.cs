@@ -141,8 +141,8 @@ public class ShipBoxFace
             else
             {
                 this.img.gameObject.SetActive(true);
-                // Each show clones the sprite asset, so repeated shows create new sprite objects.
-                this.img.sprite = UnityEngine.Object.Instantiate(ship.data.res);
+                // Each show uses the ship's sprite asset itself, so repeated shows make no copies.
+                this.img.sprite = ship.data.res;
 
                 // Badge sprite name is the serial padded to two digits, e.g. shipsn 7 gives
                 // "shipNO_07"; a missing name yields a null sprite.

@@ -46,7 +46,7 @@ public class ShipTopFace
     {
         gameObject.SetActive(true);
         this.ship = ship;
-        this.img.sprite = UnityEngine.Object.Instantiate(ship.data.res);
+        this.img.sprite = ship.data.res;
 
         if (ani != null)
         {

@@ -30,8 +30,8 @@ namespace game.ui
 
         public void WakeUp(Value money, Vector2 pos)
         {
-            // Keeps the current y as the new z.
-            this.ani.transform.position = new Vector3(pos.x, pos.y ,this.ani.transform.position.y);
+            // Keeps the current z.
+            this.ani.transform.position = new Vector3(pos.x, pos.y ,this.ani.transform.position.z);
             foreach (var particle in this.particles)
             {
                 particle.gameObject.SetActive(true);

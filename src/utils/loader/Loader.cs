@@ -34,7 +34,7 @@ namespace utils.loader
             {
                 if (www == null)
                     return 0;
-                return item.size * www.downloadProgress;
+                return item.size * progress;
             }
         }
 
@@ -49,6 +49,7 @@ namespace utils.loader
         public UnityWebRequest www;
 
         private WWWForm data;
+        private bool done;
 
         public string url;
 
@@ -96,11 +97,13 @@ namespace utils.loader
         {
             if (www != null && www.isDone)
             {
+                done = true;
                 Core.mono.RemoveEventListener(MonoEvent.UPDATE, Update);
                 if (www.error != null)
                 {
                     framework.log.Log.C(url + "--" + www.error);
                     DispatchEvent(Event.ERROR);
+                    www.Dispose();
                 }
                 else
                 {
@@ -114,7 +117,8 @@ namespace utils.loader
 
         public float progress
         {
-            get { return www.downloadProgress; }
+            // 0 before the request exists, 1 once it is done and disposed.
+            get { return done ? 1 : www == null ? 0 : www.downloadProgress; }
         }
     }
 }

@@ -89,12 +89,16 @@ namespace game.ui.mall
                 lockBtn.gameObject.SetActive(false);
                 lvTxt.gameObject.SetActive(false);
                 lockBtn.gameObject.SetActive(false);
-                // Only the one ship on sale shows the ad offer; every other unlocked row shows its
-                // normal price.
+                // Only the one ship on sale shows the ad offer; every other unlocked row hides it and
+                // shows its normal price.
                 if(ship.id == managers.Proxies.player.vo.onSaleShip)
                    ShowAd();
                 else
+                {
+                   adBtn.gameObject.SetActive(false);
+                   adTxt.gameObject.SetActive(false);
                    RefreshMoney();
+                }
             }
             else
             {

@@ -72,7 +72,7 @@ namespace game.ui.panels
             this.shardTxt.gameObject.SetActive(isFace);
 
             Ship ship = Proxies.data.ship.GetShip(Proxies.player.vo.maxComboShipId);
-            shipImg.sprite = UnityEngine.Object.Instantiate(ship.res);
+            shipImg.sprite = ship.res;
             this.transform.gameObject.SetActive(true);
             this.ship2Img.gameObject.SetActive(false);
             this.btn1.gameObject.SetActive(true);
@@ -94,10 +94,10 @@ namespace game.ui.panels
             adUpShip = shipsn;
 
             Ship ship = Proxies.data.ship.GetShip(shipsn);
-            shipImg.sprite = UnityEngine.Object.Instantiate(ship.res);
+            shipImg.sprite = ship.res;
 
             Ship ship2 = Proxies.data.ship.GetShip(shipsn-1);
-            ship2Img.sprite = UnityEngine.Object.Instantiate(ship2.res);
+            ship2Img.sprite = ship2.res;
 
             this.ship2Img.gameObject.SetActive(true);
 
