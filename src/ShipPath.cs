@@ -3,7 +3,7 @@ using DG.Tweening;
 using framework.gui;
 using framework.utils;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,7 +32,7 @@ public class ShipPath : MonoBehaviour
         }
         // In the editor dataPath is the Assets folder, so this lands in Resources for loading as
         // bytes.
-        XFile.SaveProtubfFile<ShipPathData>(Path.Combine( Application.dataPath, "Resources/tweenPath.bytes"), ushp);
+        XFile.SaveProtobufFile<ShipPathData>(Path.Combine( Application.dataPath, "Resources/tweenPath.bytes"), ushp);
         UnityEngine.Debug.Log("已保存路径");
     }
 

@@ -66,7 +66,7 @@ public class Timer : MonoBehaviour
             return;
         }
         dataPath = Path.Combine(Application.persistentDataPath, data);
-        vo = XFile.GetProtubfFile<TimerVo>(dataPath);
+        vo = XFile.GetProtobufFile<TimerVo>(dataPath);
         // On first run the saved offset is zero, so the first offset is just the wall-clock change
         // minus the uptime change.
         if (vo == null)
@@ -74,7 +74,7 @@ public class Timer : MonoBehaviour
             vo = new TimerVo();
             vo.timestamp = GetTimestamp();
             vo.uptime = GetUptime();
-            XFile.SaveProtubfFile<TimerVo>(dataPath, vo);
+            XFile.SaveProtobufFile<TimerVo>(dataPath, vo);
         }
         // These statics must be set before GetTimestampOffset, which reads them.
         lastOffset = vo.offset;
@@ -93,7 +93,7 @@ public class Timer : MonoBehaviour
         // Saving the current readings with the current offset lets the next StartR chain from this
         // point.
         vo.offset = GetTimestampOffset();
-        XFile.SaveProtubfFile<TimerVo>(dataPath, vo);
+        XFile.SaveProtobufFile<TimerVo>(dataPath, vo);
     }
     //返回真实时间
     public DateTime Now()

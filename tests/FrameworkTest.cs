@@ -13,7 +13,7 @@ using framework.gui.events;
 using framework.utils;
 using framwork.cc;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using scene.main.loading;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -96,8 +96,8 @@ namespace tests
         {
             var dir = Directory.CreateTempSubdirectory("xfile").FullName;
             string p1 = Path.Combine(dir, "a"), p2 = Path.Combine(dir, "b"), p3 = Path.Combine(dir, "c");
-            XFile.SaveProtubfFile(p1, new TimerVo { timestamp = 11, uptime = 22, offset = 33 });
-            var t = XFile.GetProtubfFile<TimerVo>(p1);
+            XFile.SaveProtobufFile(p1, new TimerVo { timestamp = 11, uptime = 22, offset = 33 });
+            var t = XFile.GetProtobufFile<TimerVo>(p1);
             Assert.Equal((11L, 22L, 33L), (t.timestamp, t.uptime, t.offset));
             XFile.SaveData1(p2, Game(4), "pw");
             var g = XFile.GetData1<PlayGame>(p2, "pw");
@@ -110,7 +110,7 @@ namespace tests
             Assert.Equal((5, 12.5, 6L, "en"), (g.lv, g.value, g.exponent, g.language));
             XFile.SaveData(p3, Game(6), "pw", "salty-salt");
             Assert.Equal(6, XFile.GetData<PlayGame>(p3, "pw", "salty-salt").lv);
-            Assert.Null(XFile.GetProtubfFile<TimerVo>(Path.Combine(dir, "none")));
+            Assert.Null(XFile.GetProtobufFile<TimerVo>(Path.Combine(dir, "none")));
             Assert.Null(XFile.GetData<PlayGame>(Path.Combine(dir, "none"), "pw", "salty-salt"));
         }
 
@@ -161,7 +161,7 @@ namespace tests
             var dir = Directory.CreateTempSubdirectory("game").FullName;
             long up = Environment.TickCount64 / 1000, ts = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             // Uptime went back (a reboot): the saved offset is kept.
-            XFile.SaveProtubfFile(Path.Combine(dir, "data10"), new TimerVo { timestamp = ts, uptime = up + 1000, offset = 1800 });
+            XFile.SaveProtobufFile(Path.Combine(dir, "data10"), new TimerVo { timestamp = ts, uptime = up + 1000, offset = 1800 });
             Harness.Start(dir);
             Assert.InRange((DateTime.Now - Core.timer.Now()).TotalSeconds, 1795, 1805);
             var calc = typeof(Timer).GetMethod("CalculateOffset", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -173,7 +173,7 @@ namespace tests
             Assert.Equal(-600, Offset(1000, 460, 100, 160, 0));
             Assert.Equal(1800, Offset(1000, 9000, 500, 20, 1800));
             Harness.Restart(dir);
-            var saved = XFile.GetProtubfFile<TimerVo>(Path.Combine(dir, "data10"));
+            var saved = XFile.GetProtobufFile<TimerVo>(Path.Combine(dir, "data10"));
             Assert.InRange(saved.offset, 1795, 1805);
         }
 

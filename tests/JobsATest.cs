@@ -6,7 +6,7 @@ using framwork.cc;
 using game.ani;
 using game.ui;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -287,7 +287,7 @@ namespace tests
             Assert.Equal(p.money.value, Proxies.service.Load().value);
             // The device clock jumped an hour ahead while only 10 s of uptime passed: no offline profit.
             p.AddShip(1, 0).isRun = true;
-            XFile.SaveProtubfFile(Path.Combine(data, "data10"), new TimerVo { timestamp = TimeUtils.getTimestamp() - 3600, uptime = TimeUtils.getUptime() - 10 });
+            XFile.SaveProtobufFile(Path.Combine(data, "data10"), new TimerVo { timestamp = TimeUtils.getTimestamp() - 3600, uptime = TimeUtils.getUptime() - 10 });
             Away(data, 3600);
             Assert.False(On("offline"));
         }

@@ -3,7 +3,7 @@ using game.events;
 using game.model;
 using game.ui;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using Event = com.jallevia.events.Event;
 

@@ -1,6 +1,6 @@
 using com.xun.events;
 using framework.utils;
-using managers.protubfvo;
+using managers.protobufvo;
 using System;
 using System.IO;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.xun.events;
-using managers.protubfvo;
+using managers.protobufvo;
 using framework.utils;
 using managers.events;
 using utils;

@@ -1,6 +1,6 @@
 using com.xun.events;
 using managers.events;
-using managers.protubfvo;
+using managers.protobufvo;
 using utils;
 
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System.IO;
-using managers.protubfvo;
+using managers.protobufvo;
 using ComponentAce.Compression.Libs.zlib;
 using framework.utils;
 

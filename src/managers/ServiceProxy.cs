@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.IO;
-using managers.protubfvo;
+using managers.protobufvo;
 using framework.utils;
 
 namespace managers

@@ -60,12 +60,12 @@ namespace framework.utils
             sw.Dispose();
         }
 
-        public static T GetProtubfFile<T>(string path)
+        public static T GetProtobufFile<T>(string path)
         {
-            return (T)GetProtubfFile(typeof(T), path);
+            return (T)GetProtobufFile(typeof(T), path);
         }
 
-        public static object GetProtubfFile(Type type, string path)
+        public static object GetProtobufFile(Type type, string path)
         {
             object itemBase = null;
             if (new FileInfo(path).Exists)
@@ -94,7 +94,7 @@ namespace framework.utils
             return itemBase;
         }
 
-        public static void SaveProtubfFile<T>(string path, T instance)
+        public static void SaveProtobufFile<T>(string path, T instance)
         {
             long  a  = XTimer.GetTimer();
             if (path == null)

@@ -5,7 +5,7 @@ using managers;
 using UnityEngine;
 using UnityEngine.UI;
 using utils;
-using managers.protubfvo;
+using managers.protobufvo;
 using game.ui;
 using DG.Tweening;
 

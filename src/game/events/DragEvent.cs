@@ -36,7 +36,7 @@ namespace game.events
         /// <summary>
         /// The ship being dragged; FlyFaceManager uses it to pick the pooled image.
         /// </summary>
-        public managers.protubfvo.ShipDetail dragShip;
+        public managers.protobufvo.ShipDetail dragShip;
 
         public DragEvent(string type) : base(type)
         {

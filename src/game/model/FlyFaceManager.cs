@@ -89,7 +89,7 @@ namespace game.model
         /// <summary>
         /// 飞到指定船上
         /// </summary>
-        public void FeiToBox(managers.protubfvo.ShipDetail ship, Vector3 startPos, ShipFactoryBox box,bool scaleAni=false)
+        public void FeiToBox(managers.protobufvo.ShipDetail ship, Vector3 startPos, ShipFactoryBox box,bool scaleAni=false)
         {
             currFace = facePool.Pop(ship);
             currFace.gameObject.transform.localScale = box.transform.localScale;

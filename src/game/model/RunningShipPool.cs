@@ -1,7 +1,7 @@
 using game.ani;
 using game.events;
 using game.ui;
-using managers.protubfvo;
+using managers.protobufvo;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -46,7 +46,7 @@ namespace game.model
         /// <summary>
         /// 弹出产品
         /// </summary>
-        public virtual ShipTopFace Pop(managers.protubfvo.ShipDetail ship)
+        public virtual ShipTopFace Pop(managers.protobufvo.ShipDetail ship)
         {
             ShipTopFace result = null;
             ShipTopFace item;

@@ -8,7 +8,7 @@ using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 using game.model;
 using DG.Tweening.Core;
-using managers.protubfvo;
+using managers.protobufvo;
 using com.jallevia.events;
 using game.events;
 
@@ -28,7 +28,7 @@ namespace game.ui
         public GameObject gameObject;
         private RectTransform rect;
         private Image img;
-        public managers.protubfvo.ShipDetail ship = null;
+        public managers.protobufvo.ShipDetail ship = null;
         private int roadid = 0;
 
         private Image fill;

@@ -7,7 +7,7 @@ using framework.utils;
 using framwork.cc;
 using game.events;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

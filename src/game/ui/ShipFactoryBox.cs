@@ -5,7 +5,7 @@ using framework.utils;
 using game.ani;
 using game.events;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.UI;
 using utils;

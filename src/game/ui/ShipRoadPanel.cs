@@ -4,7 +4,7 @@ using framework.utils;
 using game;
 using game.model;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,7 +1,7 @@
 using framework;
 using managers;
 using managers.events;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

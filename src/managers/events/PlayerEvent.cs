@@ -1,5 +1,5 @@
 using com.jallevia.events;
-using managers.protubfvo;
+using managers.protobufvo;
 using utils;
 
 namespace managers.events

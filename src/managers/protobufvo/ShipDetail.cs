@@ -1,7 +1,7 @@
 using System;
 using ProtoBuf;
 
-namespace managers.protubfvo
+namespace managers.protobufvo
 {
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"ShipDetail")]
     public partial class ShipDetail : global::ProtoBuf.IExtensible

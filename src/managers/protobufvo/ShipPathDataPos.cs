@@ -1,7 +1,7 @@
 using System;
 using ProtoBuf;
 
-namespace managers.protubfvo
+namespace managers.protobufvo
 {
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"ShipPathDataPos")]
     public partial class ShipPathDataPos : global::ProtoBuf.IExtensible

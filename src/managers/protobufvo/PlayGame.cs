@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 
-namespace managers.protubfvo
+namespace managers.protobufvo
 {
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"PlayGame")]
     public partial class PlayGame : global::ProtoBuf.IExtensible
