@@ -1,5 +1,6 @@
 using com.xun.events;
 using framework.utils;
+using managers.constant;
 using managers.protobufvo;
 using System;
 using System.IO;
@@ -21,7 +22,7 @@ namespace managers
         public void Init(string key, string key2)
         {
             this.key = key; this.key2 = key2;
-            this.dataPath = Path.Combine((Application.persistentDataPath), "data2");
+            this.dataPath = Path.Combine(Application.persistentDataPath, PathData.fcm);
         }
         public FcmVo Load()
         {

@@ -287,7 +287,7 @@ namespace managers
 
         public void Alert(string str)
         {
-            var evt = new game.events.AlertEvent("SHOW_ALERT");
+            var evt = new game.events.AlertEvent(game.events.AlertEvent.SHOW_ALERT);
             evt.notice = str;
             DispatchEvent(evt);
         }
@@ -365,13 +365,13 @@ namespace managers
             DispatchEvent(evt);
             framework.Core.delay.SetTimeOut(AddExp, 0.6f);
             // Alternates between the two merge clips on successive merges.
-            if (megerSound == "merge1")
+            if (megerSound == SoundType.merge1)
             {
-                megerSound = "merge2";
+                megerSound = SoundType.merge2;
             }
             else
             {
-                megerSound = "merge1";
+                megerSound = SoundType.merge1;
             }
             Proxies.sound.ShowSound(megerSound);
             Save();

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.IO;
 using managers.protobufvo;
 using framework.utils;
+using managers.constant;
 
 namespace managers
 {
@@ -15,8 +16,8 @@ namespace managers
         {
             this.key = key;
             this.key2 = key2;
-            dataPath = Path.Combine(Application.persistentDataPath, "data");
-            data1Path = Path.Combine(Application.persistentDataPath, "data1");
+            dataPath = Path.Combine(Application.persistentDataPath, PathData.playGame);
+            data1Path = Path.Combine(Application.persistentDataPath, PathData.playGame1);
         }
         private string key;
         private string key2;

@@ -4,8 +4,8 @@ namespace plat
 {
     public class Plat
     {
-        public static PlatVo google = new PlatVo("google", "com.wifi.shipmerger", "Ship Merger", new string[] { "facebook." }, new string[0]);
-        public static PlatVo wifi = new PlatVo("wifi", "com.lorronex.shipmerger.wifi", "造船大师", new string[] { "wifikey." }, new string[] { "wifikey." });
+        public static PlatVo google = new PlatVo("google", "com.wifi.shipmerger", "Ship Merger", new string[] { PlatPlugins.facebook }, new string[0]);
+        public static PlatVo wifi = new PlatVo("wifi", "com.lorronex.shipmerger.wifi", "造船大师", new string[] { PlatPlugins.WIFIKEY }, new string[] { PlatPlugins.WIFIKEY });
         public static PlatVo[] andList = new PlatVo[] { google, wifi };
         public static PlatVo[] iosList = new PlatVo[] { google };
         public static PlatVo GetPlatByName(string name)

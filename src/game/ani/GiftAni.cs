@@ -45,7 +45,7 @@ namespace game.ani
             // The object lives 2 seconds longer so the fade and particles can finish before it is
             // destroyed.
             Invoke("Sucide", 2);
-            Proxies.sound.ShowSound("open");
+            Proxies.sound.ShowSound(SoundType.open);
             callback();
         }
 

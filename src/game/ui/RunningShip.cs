@@ -59,7 +59,7 @@ namespace game.ui
             this.centerLine = centerLine;
             centerPos = new Vector2(centerLine.x,0);
             this.dispatcher = dispatcher;
-            runEvt = new RunEvent("business");
+            runEvt = new RunEvent(RunEvent.BUSINESS);
             runEvt.shipItem = this;
         }
 
@@ -98,12 +98,12 @@ namespace game.ui
             if (tweens[roadid] == null)
             {
                 Vector3[] wps = Proxies.road.wpsDict[roadid].ToArray();
-                // The base duration of 1000 pairs with ts, so timeScale = speed * 1000 / runTime
+                // The base duration of ts pairs with timeScale = speed * ts / runTime, which
                 // gives a real duration of runTime / speed, e.g. a 20 s run at speed 2 takes 10 s.
                 tween = gameObject.transform
                .DOLocalPath(
                 wps,
-                1000,
+                ts,
                 PathType.CatmullRom,
                 PathMode.Ignore, 10,
                 new Color?())
@@ -133,8 +133,8 @@ namespace game.ui
             fill.transform.position = gameObject.transform.position;
             if (fillAni == null)
             {
-                // Unload bar over 0..1; the base of 1000 works with ts as in GoTween.
-                fillAni = DOTween.To(OnFillUpdate, 0, 1, 1000);
+                // Unload bar over 0..1; the base of ts works as in GoTween.
+                fillAni = DOTween.To(OnFillUpdate, 0, 1, ts);
                 fillAni.OnComplete(FillDone);
                 fillAni.SetEase(Ease.Linear);
                 fillAni.SetAutoKill(false);

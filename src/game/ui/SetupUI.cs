@@ -1,6 +1,7 @@
 using managers;
 using System.Collections.Generic;
 using uihandler;
+using plat;
 using UnityEngine;
 using UnityEngine.UI;
 using utils;
@@ -37,8 +38,8 @@ namespace game.ui
         private void ClickSign()
         {
             // Only Facebook and Google logins count as signed in; any other value opens sign-in.
-            var isFacebook = Proxies.player.vo.signPlat == "Facebook";
-            var isgoogle = Proxies.player.vo.signPlat == "Google";
+            var isFacebook = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
+            var isgoogle = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
             if (isFacebook || isgoogle)
             {
                 Proxies.plat.SignOut();
@@ -163,8 +164,8 @@ namespace game.ui
             {
                 black.gameObject.SetActive(true);
                 open.gameObject.SetActive(true);
-                var isFacebook = Proxies.player.vo.signPlat == "Facebook";
-                var isgoogle = Proxies.player.vo.signPlat == "Google";
+                var isFacebook = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
+                var isgoogle = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
                 // Share is shown only for Facebook sign-in and the ranking only for Google
                 // sign-in.
                 open.Find("shardBtn").gameObject.SetActive(isFacebook);

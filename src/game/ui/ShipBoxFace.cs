@@ -69,7 +69,7 @@ public class ShipBoxFace
         }
 
         this.SetAlpha();
-        dragEvt.type = "BEGIN_DRAG";
+        dragEvt.type = DragEvent.BEGIN_DRAG;
         dragEvt.pointer = eventData;
         dispatcher.DispatchEvent(dragEvt);
     }
@@ -81,7 +81,7 @@ public class ShipBoxFace
             return;
         }
 
-        dragEvt.type = "ON_DRAG";
+        dragEvt.type = DragEvent.ON_DRAG;
         dragEvt.pointer = eventData;
 
         dispatcher.DispatchEvent(dragEvt);
@@ -93,7 +93,7 @@ public class ShipBoxFace
         {
             return;
         }
-        dragEvt.type = "END_DRAG";
+        dragEvt.type = DragEvent.END_DRAG;
         dragEvt.pointer = eventData;
 
         dispatcher.DispatchEvent(dragEvt);
@@ -115,7 +115,7 @@ public class ShipBoxFace
             Proxies.player.Alert(C.c("等待船只完成一次贸易"));
             return;
         }
-        dragEvt.type = "CLICK_RETURN";
+        dragEvt.type = DragEvent.CLICK_RETURN;
         dragEvt.pointer = eventData;
 
         dispatcher.DispatchEvent(dragEvt);

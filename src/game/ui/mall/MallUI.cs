@@ -75,7 +75,7 @@ namespace game.ui.mall
             // The sale is updated before the rows refresh, so ShowLock reads the current sale ship
             // and random number.
             managers.Proxies.player.UpdateOnSale();
-            managers.Proxies.sound.ShowSound("window");      
+            managers.Proxies.sound.ShowSound(managers.SoundType.window);      
             transform.gameObject.SetActive(true);
             RefreshItems();
             managers.Proxies.player.AddEventListener("更新票子", UpdateMoney);

@@ -1,6 +1,7 @@
 using framework;
 using framwork.cc;
 using game.ani;
+using plat;
 using UnityEngine;
 using UnityEngine.UI;
 using managers;
@@ -63,7 +64,7 @@ namespace game.ui.panels
         public void Show(ShipFactoryBox openBox)
         {
             // Sharing is offered only to players signed in with Facebook.
-            bool isFace = Proxies.player.vo.signPlat =="Facebook";
+            bool isFace = Proxies.player.vo.signPlat ==PlatPlugins.signFacebook;
             this.shardBtn.gameObject.SetActive(isFace);
             this.shardTxt.gameObject.SetActive(isFace);
             

@@ -4,6 +4,7 @@ using game.ani;
 using managers;
 using managers.events;
 using param;
+using plat;
 using UnityEngine;
 using UnityEngine.UI;
 using utils;
@@ -67,7 +68,7 @@ namespace game.ui.panels
         /// </summary>
         public void ShowUnlock()
         {
-            bool isFace = Proxies.player.vo.signPlat =="Facebook";
+            bool isFace = Proxies.player.vo.signPlat ==PlatPlugins.signFacebook;
             this.shardBtn.gameObject.SetActive(isFace);
             this.shardTxt.gameObject.SetActive(isFace);
 

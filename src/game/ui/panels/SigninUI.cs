@@ -2,6 +2,7 @@ using framework;
 using framwork.cc;
 using game.ani;
 using managers;
+using plat;
 using UnityEngine;
 using UnityEngine.UI;
 using utils;
@@ -50,13 +51,13 @@ namespace game.ui.panels
 
         void ClickGoogle()
         {
-            Proxies.plat.SetSignPlat("Google");
+            Proxies.plat.SetSignPlat(PlatPlugins.signGoogle);
             ClickClose();
         }
 
         void ClickFb()
         {
-            Proxies.plat.SetSignPlat("Facebook");
+            Proxies.plat.SetSignPlat(PlatPlugins.signFacebook);
             ClickClose();
         }
 
