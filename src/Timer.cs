@@ -130,9 +130,8 @@ public class Timer : MonoBehaviour
         }
         else
         {
-            long offset = lastOffset;
             usingDeviceTime = true;
-            return offset;
+            return lastOffset;
         }
     }
     private long GetUptime()

@@ -116,8 +116,7 @@ namespace managers
         public Value GetOfflineProfit()
         {
             Value value = 0;
-            var time = DateTime.FromFileTime(vo.time);
-            var startTime = time;
+            var startTime = DateTime.FromFileTime(vo.time);
             var endTime = framework.Core.timer.Now();
             Debug.Log(startTime.ToString("T") + "  " + endTime.ToString("T"));
             TimeSpan ts2 = endTime.Subtract(startTime);
@@ -218,8 +217,7 @@ namespace managers
             // The ad discount applies only to the ship picked as on sale, and only after the ad
             // was watched. percentOff is the fraction taken off the price.
             if (shipsn == vo.onSaleShip && vo.onSaleAdWatched) {  ////打折看视频之后的卡折扣
-                var tempPercent = 1 - vo.percentOff;
-                price = price * tempPercent;
+                price = price * (1 - vo.percentOff);
             }
             if (Proxies.player.money < price)
             {
@@ -331,7 +329,6 @@ namespace managers
             evt.ship = ship;
             DispatchEvent(evt);
 
-            evt.ship = ship;
             ship.boxid = box.boxId;
             ship.isRun = false;
 
@@ -620,8 +617,7 @@ namespace managers
             var beginTime = DateTime.FromFileTime(vo.fastBeginTime);
             var endTime = beginTime.AddSeconds(Proxies.data.varData.fastTime);
             var now = framework.Core.timer.Now();
-            var ts = endTime.Subtract(now);
-            return ts;
+            return endTime.Subtract(now);
         }
 
         /// <summary>
@@ -657,7 +653,7 @@ namespace managers
                 vo.onSaleRandomNum = random;
                 if (random < 20)
                 {//部分车半价
-                    vo.percentOff = 0.5f; ;
+                    vo.percentOff = 0.5f;
                 }
                 else if (random < 50)
                 {

@@ -74,7 +74,7 @@ namespace param
         /// </summary>
         public Value GetProfit(int shipid)
         {
-            return (Value)(this.earnBaceValue * System.Math.Pow(2, shipid));
+            return this.earnBaceValue * System.Math.Pow(2, shipid);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace param
         /// </summary>
         public Value GetOfflineProfit(Value per, double seconds)
         {
-            return per * (Value)seconds * (Value)(double)offlineMultiply;
+            return per * seconds * offlineMultiply;
         }
 
         public float GetShipAppearTime()

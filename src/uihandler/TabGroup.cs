@@ -74,7 +74,6 @@ namespace uihandler
             int len = labels.Length;            
             //按钮生成
 
-            TabBtn btn1 = btns[0];
             for (int i = btns.Count; i < len; i++)
             {
                 var sox = spNumX * i;

@@ -17,8 +17,7 @@ namespace utils
         /// Step counter shared by every loop in this type. Each normalising pass stops after 100
         /// steps in total.
         /// </summary>
-        private static int _safety;
-        private static int safety { get { return _safety; } set { _safety = value; } }
+        private static int safety;
 
         public double value
         {

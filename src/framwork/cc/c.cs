@@ -67,7 +67,7 @@ namespace framwork.cc
             langDict = new Dictionary<string, string>(arr.Length);
             for (int i = 0; i < arr.Length; i++)
             {
-                string line = (string)arr[i];
+                string line = arr[i];
                 if (!string.IsNullOrEmpty(line))
                 {
                     // Each non-empty line must hold a key and a value split by the 0x03 character,

@@ -65,10 +65,9 @@ namespace game.ui
                 Proxies.data.ship.GetLowestShip().id
                 )/ Proxies.data.varData.chestSpdMultiply;
             //设置路劲移动
-            TweenerCore<Vector3, Path, PathOptions> stantTween = null;
             // Duration comes from the slowest-ranked ship's run time divided by chestSpdMultiply,
             // e.g. 20 s / 2 = a 10 s lap; a zero multiplier gives an infinite duration.
-            stantTween = transform.gameObject.transform
+            TweenerCore<Vector3, Path, PathOptions> tween = transform
                 .DOLocalPath(
                  wps,
                  time,
@@ -79,7 +78,7 @@ namespace game.ui
                 .SetAutoKill(true)
                 .SetLoops(1);
             // Each finished lap starts the next route, so the chest keeps moving until destroyed.
-            stantTween.onComplete = MoveDone;
+            tween.onComplete = MoveDone;
         }
 
         private void MoveDone()

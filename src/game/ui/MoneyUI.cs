@@ -59,7 +59,7 @@ namespace game.ui
 
         private void OnUpdate(float v)
         {
-            aniM = money + (goMoney - money) * (Value)(v / 60);
+            aniM = money + (goMoney - money) * (v / 60);
             txt.text = aniM.ValueString;
         }
     }

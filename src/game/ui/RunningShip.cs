@@ -82,7 +82,7 @@ namespace game.ui
             // The sprite is copied only when the ship type differs from resSn.
             if (resSn != ship.shipsn)
             {
-                img.sprite = UnityEngine.Object.Instantiate(ship.data.res) as Sprite;
+                img.sprite = UnityEngine.Object.Instantiate(ship.data.res);
                 resSn = ship.shipsn;
             }
             gameObject.SetActive(true);

@@ -56,8 +56,7 @@ namespace game.ui
         private Transform voiceClose;
         private void ClickVoice()
         {
-            bool b = !Proxies.player.vo.noVolume;
-            Proxies.player.vo.noVolume = b;
+            Proxies.player.vo.noVolume = !Proxies.player.vo.noVolume;
             RefreshV();
         }
 

@@ -88,7 +88,6 @@ namespace game.ui.mall
                 lockFace.gameObject.SetActive(false);
                 lockBtn.gameObject.SetActive(false);
                 lvTxt.gameObject.SetActive(false);
-                lockBtn.gameObject.SetActive(false);
                 // Only the one ship on sale shows the ad offer; every other unlocked row hides it and
                 // shows its normal price.
                 if(ship.id == managers.Proxies.player.vo.onSaleShip)
@@ -107,7 +106,6 @@ namespace game.ui.mall
                 lockFace.gameObject.SetActive(true);
                 lockBtn.gameObject.SetActive(true);
                 lvTxt.gameObject.SetActive(true);
-                lockBtn.gameObject.SetActive(true);
             }
         }
 
@@ -139,7 +137,7 @@ namespace game.ui.mall
 
             // The discount is the share taken off, so a price of 1000 with 0.8 off becomes 200,
             // and a free ship becomes 0.
-            price = price * (1 - discount) / 1d;
+            price = price * (1 - discount);
 
             // Once the ad has been watched, the reduced price is shown straight away and the ad
             // button stays hidden.
