@@ -17,22 +17,22 @@ public class ShipPath : MonoBehaviour
         // The prefab's path waypoints are turned into canvas coordinates so the interface can draw
         // the same route.
         var l = mg.GetComponent<DOTweenPath>().wps;
-        ShipPathData ushp = new ShipPathData();
-        ushp.tweenPath = new ShipPathDataPos[l.Count];
+        ShipPathData pathData = new ShipPathData();
+        pathData.tweenPath = new ShipPathDataPos[l.Count];
 
         for (int i = 0, l1 = l.Count; i < l1; i++)
         {
             var a = l[i];
             var p = ScreenSize.WorldToUIPoint2(canvas, a);
-            ushp.tweenPath[i] = new ShipPathDataPos();
+            pathData.tweenPath[i] = new ShipPathDataPos();
 
-            ushp.tweenPath[i].x = p.x;
-            ushp.tweenPath[i].y = p.y;
+            pathData.tweenPath[i].x = p.x;
+            pathData.tweenPath[i].y = p.y;
             
         }
         // In the editor dataPath is the Assets folder, so this lands in Resources for loading as
         // bytes.
-        XFile.SaveProtobufFile<ShipPathData>(Path.Combine( Application.dataPath, "Resources/tweenPath.bytes"), ushp);
+        XFile.SaveProtobufFile<ShipPathData>(Path.Combine( Application.dataPath, "Resources/tweenPath.bytes"), pathData);
         UnityEngine.Debug.Log("已保存路径");
     }
 

@@ -71,7 +71,7 @@ namespace managers
             Debug.Log(cd + "秒后赠送船");
             // Each timeout handler schedules the next one, so gifts keep repeating for the rest of
             // the session.
-            framework.Core.delay.SetTimeOut(TimeToGiveGive, cd);
+            framework.Core.delay.SetTimeOut(TimeToGiveShip, cd);
             cd = Proxies.data.varData.GetChestAppearTime();
             Debug.Log(cd + "秒后赠送宝箱");
             framework.Core.delay.SetTimeOut(TimeToGiveChest, cd);
@@ -94,12 +94,12 @@ namespace managers
                 DispatchEvent(evt);
             }
         }
-        private void TimeToGiveGive()
+        private void TimeToGiveShip()
         {
             GiveGift();
             var cd = Proxies.data.varData.GetShipAppearTime();
             Debug.Log(cd + "秒后赠送船");
-            framework.Core.delay.SetTimeOut(TimeToGiveGive, cd);
+            framework.Core.delay.SetTimeOut(TimeToGiveShip, cd);
         }
         private void TimeToGiveChest()
         {

@@ -96,14 +96,14 @@ namespace framework.utils
             {
                 ++currTime;
             }
-            var bool1 = false;
+            var fired = false;
             while (currTime > delay)
             {
                 currTime -= delay;
-                bool1 = true;
+                fired = true;
             }
 
-            if (bool1)
+            if (fired)
             {
                 OnTimer();
             }

@@ -65,10 +65,10 @@ namespace game.model
         {
             // The coin effect goes under aniParent, the icon under iconG and the text under txtG;
             // every item builds all three.
-            GameObject moneyORj = UnityEngine.Object.Instantiate(baseMoneyAni, aniParent);
-            GameObject timesORj1 = UnityEngine.Object.Instantiate(baseTimesAni1, iconG);
-            GameObject timesORj2 = UnityEngine.Object.Instantiate(baseTimesAni2, txtG);
-            TimesMoneyAni item = new TimesMoneyAni(moneyORj, timesORj1, timesORj2) { inPool = true };
+            GameObject moneyObj = UnityEngine.Object.Instantiate(baseMoneyAni, aniParent);
+            GameObject timesObj1 = UnityEngine.Object.Instantiate(baseTimesAni1, iconG);
+            GameObject timesObj2 = UnityEngine.Object.Instantiate(baseTimesAni2, txtG);
+            TimesMoneyAni item = new TimesMoneyAni(moneyObj, timesObj1, timesObj2) { inPool = true };
             item.Sleep();
             item.pool = this;
             return item;

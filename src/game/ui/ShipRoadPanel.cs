@@ -48,10 +48,10 @@ public class ShipRoadPanel
         var bottonCity = cityList[2];
 
         // Packs three bounds into one vector: left city x, top city y and bottom city y in z.
-        var vector3 = new Vector3(leftCity.position.x, topCity.position.y, bottonCity.position.y);
+        var centerLine = new Vector3(leftCity.position.x, topCity.position.y, bottonCity.position.y);
 
         this.roadBtn = road.gameObject;
-        pool = new RunningShipPool(parent, unloadParent, vector3,dispatcher);
+        pool = new RunningShipPool(parent, unloadParent, centerLine,dispatcher);
     }
 
     /// <summary>
